@@ -1,0 +1,31 @@
+/*
+ * Moves a background panel vertically by numBGPanels of its own heights whenever it enters one of
+ * two named looper triggers.
+ */
+using UnityEngine;
+
+public class CON_RowScript: MonoBehaviour {
+
+	public int numBGPanels = 30;
+	
+
+	void OnTriggerEnter2D(Collider2D collider)
+	{
+		if(collider.name == "BGLooper")
+		{
+			float widthOfBGObject = GetComponent<Renderer>().bounds.size.y;
+			Vector3 pos = transform.position;
+			// With 30 panels each 2 units tall, the panel drops by 60 units.
+			pos.y -= widthOfBGObject * numBGPanels;
+			transform.position = pos;
+		}
+
+		if(collider.name == "BGLooper 2")
+		{
+			float widthOfBGObject = GetComponent<Renderer>().bounds.size.y;
+			Vector3 pos = transform.position;
+			pos.y += widthOfBGObject * numBGPanels;
+			transform.position = pos;
+		}
+	}
+}
