@@ -432,7 +432,8 @@ public class CON_ResultScript : MonoBehaviour {
 				// A new record counts only on the played stage's card. With a stored best of 80
 				// and a run of 95, bestScore becomes 95, New is shown, the text reads "Best  095
 				// m", the blink starts and 95 is saved. Because bestScore is raised, a later
-				// LoadData call does not take this branch again.
+				// LoadData call does not take this branch again, and while the blink runs it
+				// leaves that card's New label and layout as they are.
 				if(Common.quangDuong>bestScore && Common.stage == index + 1)
 				{
 					bestScore = Common.quangDuong;
@@ -445,7 +446,7 @@ public class CON_ResultScript : MonoBehaviour {
 					InvokeRepeating("SetColor",0.2f,0.2f);
 					Common.ds.UpdateBestScore(bestScore, Common.stage);
 				}
-				else
+				else if(!IsInvoking("SetColor") || Common.stage != index + 1)
 				{
 					listStage[index].transform.FindChild("New").gameObject.SetActive(false);
 					listStage[index].transform.FindChild("textBest").GetComponent<TextMesh>().text = "Best  " +item.BestScore.ToString("000") +" m";
