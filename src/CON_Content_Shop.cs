@@ -675,9 +675,9 @@ public class CON_Content_Shop : MonoBehaviour
             CON_Sound.instance.PlaySoundButtonClickOK();
             ZoomInButton(buttonOK, 5);
         }
-        else if (gesture.pickedObject == buttonUse && !Common.isShowDialog && canTouch)
+        else if (gesture.pickedObject == buttonUse && !Common.isShowDialog && canTouch && listItem[Common.currentShopIndex].isUsedOnce == 0)
         {
-            // Nothing here checks isUsedOnce, so the Use button always opens its confirm popup.
+            // An item already used once (isUsedOnce 1) opens no popup again.
             Common.isShowDialog = true;
             CON_Sound.instance.PlaySoundButtonClickOK();
             ZoomInButton(buttonUse, 6);

@@ -49,6 +49,10 @@ public class ShopTests
 		Assert.Equal(1, host.Scalar<int>("select isUsedOnce from Item where Id = 29"));
 		Assert.Equal(1, host.Scalar<int>("select FirstUse from Base"));
 		Assert.Equal(4.0, host.Scalar<double>("select Heal from Base"), 4);
+
+		string again = host.Do("tap buttonUseOk", "wait 0.5", "tap buttonUse", "wait 0.5");
+		Assert.False(HostSession.Shown(again, "popUpUse"));
+		Assert.Equal(4.0, host.Scalar<double>("select Heal from Base"), 4);
 	}
 
 	[Fact]
