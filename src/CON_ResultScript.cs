@@ -361,6 +361,8 @@ public class CON_ResultScript : MonoBehaviour {
                         popUp.SetActive(false);
                         ManageButton(true);
                     }
+                    // As Close does: the lock state of the card on screen decides the replay collider.
+                    SetBackGroundBtnReplay();
                 }
                 else
                 {
@@ -958,13 +960,14 @@ public class CON_ResultScript : MonoBehaviour {
 		}
 		else if(idButton == 11 && canTouch)
 		{
-			// OK closes the popup and restores the button colliders.
+			// OK closes the popup and restores the button colliders, the replay one by lock state.
 			if(popUp.activeSelf)
 			{
 				canTouch = true;
 				popUp.SetActive(false);
 			}
 			ManageButton(true);
+			SetBackGroundBtnReplay();
 		}
 	}
 	/// <summary>

@@ -41,10 +41,13 @@ public class ResultTests
 	}
 
 	[Fact]
-	public void ResultButtonsOpenTheAlbumAndTheShop()
+	public void ResultButtonsKeepALockedStageLockedAndOpenTheAlbumAndTheShop()
 	{
 		using var host = new HostSession();
 		host.Do(HostSession.Run(0).Append("wait 2").ToArray());
+		string locked = host.Do("tap btnNext", "wait 1", "tap buttonHelp", "wait 1", "key Escape", "wait 1", "tap buttonReplay", "wait 2");
+		Assert.DoesNotContain("scene:", locked);
+		Assert.Matches("buttonReplay @\\S+ sprite 0 \\[off\\]", locked);
 		Assert.Contains("scene: UI_Album", host.Do("tap buttonAlbum", "wait 1"));
 		host.Do("key Escape", "wait 1", "tap buttonPlay", "wait 2");
 		Assert.Contains("scene: UI_Shop", host.Do(HostSession.Run(0).Concat(new[] { "wait 2", "tap buttonShop", "wait 1" }).ToArray()));
