@@ -18,6 +18,10 @@ public class CON_ThietLapLanScript : MonoBehaviour {
 	private int saveMaxSTTLanAnToan { get; set; }
 
 	bool lanCnv;
+	/// <summary>
+	/// Lane types drawn since the last 99; LuaChonLan draws a type only while it is below the limit.
+	/// </summary>
+	int count;
 
 	// Use this for initialization
 	void Awake () {
@@ -213,9 +217,9 @@ public class CON_ThietLapLanScript : MonoBehaviour {
 		bool isSelected = false;
 
 
-		int count = 0;
-		// Coin flip: 0 draws a weighted type; 1 returns 99 unless the previous result was 99, in
-		// which case it returns 0 and TaoLan retries.
+		// Coin flip: 0 draws a weighted type while count is below the limit; 1, or 0 at the limit,
+		// returns 99 unless the previous result was 99, in which case it returns 0 and TaoLan
+		// retries.
 		int ketQua = UnityEngine.Random.Range(0, 2);
 		if(ketQua == 0 && count < _limit){
 			while (!isSelected) {

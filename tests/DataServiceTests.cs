@@ -4,10 +4,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine statics")]
 public class DataServiceTests
 {
 	/// <summary>A DataService over a fresh copy of the default database, as the game's first start makes it.</summary>
-	static DataService FreshCopy(out string data)
+	internal static DataService FreshCopy(out string data)
 	{
 		data = Directory.CreateTempSubdirectory("vnr").FullName;
 		Application.persistentDataPath = data;

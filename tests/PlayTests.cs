@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
+[Collection("Engine statics")]
 public class PlayTests
 {
 	static readonly Regex Vehicle = new Regex("^ +(Xe(\\d+)(#\\d+)?) @", RegexOptions.Multiline);
@@ -82,6 +83,27 @@ public class PlayTests
 		var ids = Vehicle.Matches(shown).Select(m => int.Parse(m.Groups[2].Value)).ToList();
 		Assert.NotEmpty(ids);
 		Assert.All(ids, id => Assert.Contains(id, Const.LIST_ID_XE_STAGE_2));
+	}
+
+	[Fact]
+	public void StageOneLanesHoldAtMostTheBandLimitOfVehicleLanesInARow()
+	{
+		DataService ds = DataServiceTests.FreshCopy(out _);
+		Common.ds = ds;
+		Common.stage = 1;
+		Common.listLoaiLan.Clear();
+		UnityEngine.Random.InitState(1);
+		new UnityEngine.GameObject("ThietLapLan").AddComponent<CON_ThietLapLanScript>();
+		var runs = new System.Collections.Generic.List<(int end, int length)>();
+		int run = 0;
+		for (int i = 0; i < Common.listLoaiLan.Count; i++)
+		{
+			run = Common.listLoaiLan[i] >= 98 ? 0 : run + 1;
+			runs.Add((i, run));
+		}
+		Assert.Equal(200, runs.Count);
+		Assert.All(runs.Take(25), r => Assert.InRange(r.length, 0, 3));
+		Assert.All(runs, r => Assert.InRange(r.length, 0, 5));
 	}
 
 	static string[] Positions(string listing)
