@@ -136,7 +136,9 @@ public class CON_XeScript : MonoBehaviour
     private void OnDisable()
     {
         // This runs on every deactivation, including those from Chay, XeChayXong and
-        // OnTriggerEnter2D, so the pool lists stay in step however the vehicle's run ends.
+        // OnTriggerEnter2D, so the pool lists stay in step however the vehicle's run ends, and
+        // the run's tween is killed so it no longer moves the vehicle once it is pooled.
+        if (tween != null) tween.Kill();
         Common.listOBJPhuongTienDangChay.Remove(gameObject);
         Common.listOBJPhuongTien.Add(gameObject);
         StopCoroutine("XeTamDung");
