@@ -28,8 +28,7 @@ public class CON_LanScript : MonoBehaviour {
 		foreach (Transform child in transform) {
 			CON_XeScript xe = child.GetComponent<CON_XeScript> ();
 			if (xe != null) {
-				// Back to the pool through CON_XeScript.OnDisable.
-				if (xe.tween != null) xe.tween.Kill ();
+				// Back to the pool through CON_XeScript.OnDisable, which also kills its tween.
 				child.gameObject.SetActive (false);
 			} else {
 				Destroy (child.gameObject);

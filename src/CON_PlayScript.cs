@@ -181,10 +181,6 @@ public class CON_PlayScript : MonoBehaviour {
 			obj = (GameObject)Instantiate (xePrefab);
 		}
 		CON_XeScript xe = obj.GetComponent<CON_XeScript> ();
-		// A pooled vehicle may still hold the tween of its last run.
-		if (xe.tween != null) {
-			xe.tween.Kill ();
-		}
 		obj.name = "Xe" + phuongTien.Id;
 		obj.transform.parent = lan.transform;
 		obj.transform.localPosition = new Vector3 (xe.viTriXuatPhat, 0, 0);

@@ -94,16 +94,16 @@ public class PlayTests
 		Common.listLoaiLan.Clear();
 		UnityEngine.Random.InitState(1);
 		new UnityEngine.GameObject("ThietLapLan").AddComponent<CON_ThietLapLanScript>();
-		var runs = new System.Collections.Generic.List<(int end, int length)>();
+		var runs = new System.Collections.Generic.List<int>();
 		int run = 0;
-		for (int i = 0; i < Common.listLoaiLan.Count; i++)
+		foreach (int loaiLan in Common.listLoaiLan)
 		{
-			run = Common.listLoaiLan[i] >= 98 ? 0 : run + 1;
-			runs.Add((i, run));
+			run = loaiLan >= 98 ? 0 : run + 1;
+			runs.Add(run);
 		}
 		Assert.Equal(200, runs.Count);
-		Assert.All(runs.Take(25), r => Assert.InRange(r.length, 0, 3));
-		Assert.All(runs, r => Assert.InRange(r.length, 0, 5));
+		Assert.All(runs.Take(25), length => Assert.InRange(length, 0, 3));
+		Assert.All(runs, length => Assert.InRange(length, 0, 5));
 	}
 
 	static string[] Positions(string listing)
