@@ -275,8 +275,8 @@ public class CON_Content_Album : MonoBehaviour
 
     void ZoomOutButton()
     {
-        GameObject tempButton = idButton == 1 ? buttonBack : buttonOK;
-        tempButton.transform.DOScale(1.0f, 0.1f).OnComplete(ZoomDone);
+        GameObject button = idButton == 1 ? buttonBack : buttonOK;
+        button.transform.DOScale(1.0f, 0.1f).OnComplete(ZoomDone);
     }
 
     void ZoomDone()

@@ -81,7 +81,7 @@ public class CON_Content_Shop : MonoBehaviour
     private float speed;
     private float heal;
     private float batTu;
-    private Transform transFromTextBuy;
+    private Transform transTextBuy;
     /// <summary>
     /// Stage rows from the database; LoadData takes the background image id of the current stage
     /// from them.
@@ -128,7 +128,7 @@ public class CON_Content_Shop : MonoBehaviour
         // Both popups start hidden; they only open from ZoomDone.
         blackBG.SetActive(false);
         popUpUse.SetActive(false);
-        transFromTextBuy = textBuy.transform;
+        transTextBuy = textBuy.transform;
         // LoadData must run after tkBackground is assigned, because it ends by setting the
         // background sprite.
         LoadData();
@@ -139,7 +139,7 @@ public class CON_Content_Shop : MonoBehaviour
     {
         // Resets the dialog text to its default height; the buy flow later moves it to 0.4 or
         // 0.86.
-        transFromTextBuy.localPosition = new Vector3(0, 0.57f, 0);
+        transTextBuy.localPosition = new Vector3(0, 0.57f, 0);
         //Param row 1
         if (listItem[Common.currentShopIndex].IsLocked == 0)
         {
@@ -643,7 +643,7 @@ public class CON_Content_Shop : MonoBehaviour
                 CON_Sound.instance.PlaySoundButtonClickOK();
                 // Puts the dialog text back at its default height before ZoomDone decides between
                 // the not-enough and confirm messages.
-                transFromTextBuy.localPosition = new Vector3(0, 0.57f, 0);
+                transTextBuy.localPosition = new Vector3(0, 0.57f, 0);
                 ZoomInButton(buttonBuy, 2);
             }
             else if (listItem[Common.currentShopIndex].IsBought == 1)
@@ -721,29 +721,29 @@ public class CON_Content_Shop : MonoBehaviour
     /// </summary>
     void ZoomOutButton()
     {
-        GameObject tempButton = null;
+        GameObject button = null;
         if (idButton == 1)
-            tempButton = buttonBack;
+            button = buttonBack;
         else if (idButton == 2)
-            tempButton = buttonBuy;
+            button = buttonBuy;
         else if (idButton == 3)
-            tempButton = buttonYes;
+            button = buttonYes;
         else if (idButton == 4)
-            tempButton = buttonNo;
+            button = buttonNo;
         else if (idButton == 5)
-            tempButton = buttonOK;
+            button = buttonOK;
         else if (idButton == 6)
-            tempButton = buttonUse;
+            button = buttonUse;
         else if (idButton == 7)
-            tempButton = buttonUseYes;
+            button = buttonUseYes;
         else if (idButton == 8)
-            tempButton = buttonUseNo;
+            button = buttonUseNo;
         else if (idButton == 9)
-            tempButton = buttonUseOk;
+            button = buttonUseOk;
 
         // The second OnComplete sets the callback that ends the press, so ZoomDone runs once the
         // button is back at full size.
-        tempButton.transform.DOScale(1.0f, 0.1f).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
+        button.transform.DOScale(1.0f, 0.1f).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
     }
 
     /// <summary>
@@ -787,7 +787,7 @@ public class CON_Content_Shop : MonoBehaviour
                 textBuy.gameObject.SetActive(true);
                 textBuy.text = "ハスの花が足りないので \n購入できません";
 
-                transFromTextBuy.localPosition = new Vector3(0, 0.4f, 0);
+                transTextBuy.localPosition = new Vector3(0, 0.4f, 0);
             }
             else if (listItem[Common.currentShopIndex].Price <= soHoaHienCo)
             {
@@ -826,7 +826,7 @@ public class CON_Content_Shop : MonoBehaviour
             textMoney.gameObject.SetActive(false);
             textPrice.gameObject.SetActive(false);
             flower.SetActive(false);
-            transFromTextBuy.localPosition = new Vector3(0, 0.86f, 0);
+            transTextBuy.localPosition = new Vector3(0, 0.86f, 0);
             // Marks the item as bought in the database; the flags in listItem change only when
             // LoadRow reloads.
             Common.ds.UpdateSanVatMoi(1, listItem[Common.currentShopIndex].Id);
@@ -928,7 +928,7 @@ public class CON_Content_Shop : MonoBehaviour
             blackBG.SetActive(false);
             textBuy.gameObject.SetActive(false);
             textPlus.gameObject.SetActive(false);
-            transFromTextBuy.localPosition = new Vector3(0, 0.57f, 0);
+            transTextBuy.localPosition = new Vector3(0, 0.57f, 0);
         }
         else if (idButton == 6)
         {

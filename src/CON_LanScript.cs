@@ -2,7 +2,7 @@
  * One lane of the play screen, reused as the walker goes on. ThietLapLan moves it to lane number
  * sttLan with type loaiLan from Common.listLoaiLan: types 1 to 5 send a vehicle every
  * Common.TanSuatLan seconds, 98 is a safe lane and 99 holds Common.SoCNV CNV figures and no
- * traffic (isHaveCVN). A lane may also get a lotus flower (CanhSen) on the walker's path, with the
+ * traffic (isHaveCNV). A lane may also get a lotus flower (CanhSen) on the walker's path, with the
  * stage's Common.LanAnToan percent chance. Vehicles, figures and flowers are children of the lane
  * and are cleared when it is set up again.
  */
@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 public class CON_LanScript : MonoBehaviour {
 
-	public bool isHaveCVN;
+	public bool isHaveCNV;
 	public int sttLan;
 	public int loaiLan;
 	public GameObject canhSenPrefab;
@@ -37,10 +37,10 @@ public class CON_LanScript : MonoBehaviour {
 
 		sttLan = _sttLan;
 		loaiLan = _loaiLan;
-		isHaveCVN = (_loaiLan == 99);
+		isHaveCNV = (_loaiLan == 99);
 		transform.position = new Vector3 (0, Const.MOVE_SIZE_Y * sttLan, 0);
 
-		if (isHaveCVN) {
+		if (isHaveCNV) {
 			int soCNV = Common.SoCNV (Common.stage);
 			for (int i = 0; i < soCNV; i++) {
 				TaoVatThe (cnvPrefab, "CNV", Const.arrLine [Random.Range (0, Const.arrLine.Length)]);

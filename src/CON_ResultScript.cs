@@ -106,7 +106,7 @@ public class CON_ResultScript : MonoBehaviour {
 	/// </summary>
 	public bool canTouch;
 	int dataSound;
-	int soHoaHienCo;// dùng thua getBonusByCapturePicTotal
+	int soXeDaChup;// dùng thua getBonusByCapturePicTotal
 
 	void Awake ()
 	{
@@ -243,13 +243,13 @@ public class CON_ResultScript : MonoBehaviour {
 	void SetLockedItem(int _stage)
 	{
 		// Counts captured vehicles among ids 1 to 50.
-		int soHoaHienCo = listVehicle.Count(p => p.IsCapture == 1);
+		int soXeDaChup = listVehicle.Count(p => p.IsCapture == 1);
 		switch(_stage)
 		{
 		case 1:
 			for(int i = 5; i < 8; i++)
 			{
-				if(soHoaHienCo >= 7)
+				if(soXeDaChup >= 7)
 				{
 					Common.ds.UpdateUnLockItem(i);
 				}
@@ -262,7 +262,7 @@ public class CON_ResultScript : MonoBehaviour {
 				{
 					Common.ds.UpdateUnLockItem(i);
 				}
-				else if(12 <= i && i < 15 && soHoaHienCo >= 15)
+				else if(12 <= i && i < 15 && soXeDaChup >= 15)
 				{
 					Common.ds.UpdateUnLockItem(i);
 				}
@@ -275,7 +275,7 @@ public class CON_ResultScript : MonoBehaviour {
 				{
 					Common.ds.UpdateUnLockItem(i);
 				}
-				else if(19 <= i && i < 22 && soHoaHienCo >= 30)
+				else if(19 <= i && i < 22 && soXeDaChup >= 30)
 				{
 					Common.ds.UpdateUnLockItem(i);
 				}
@@ -288,7 +288,7 @@ public class CON_ResultScript : MonoBehaviour {
 				{
 					Common.ds.UpdateUnLockItem(i);
 				}
-				else if(26 <= i && i < 29 && soHoaHienCo >= 45)
+				else if(26 <= i && i < 29 && soXeDaChup >= 45)
 				{
 					Common.ds.UpdateUnLockItem(i);
 				}
@@ -386,10 +386,10 @@ public class CON_ResultScript : MonoBehaviour {
 		{
 			Common.quangDuong = 999;
 		}
-		int soHoaHienCo = listVehicle.Count(p => p.IsCapture == 1);
+		int soXeDaChup = listVehicle.Count(p => p.IsCapture == 1);
 		// Bonuses are looked up by the current capture count, and bonusPicture is shown when at
 		// least one is returned.
-		listBonus = Common.ds.getBonusByCapturePicTotal(soHoaHienCo, 0).ToList();
+		listBonus = Common.ds.getBonusByCapturePicTotal(soXeDaChup, 0).ToList();
 		foreach(Bonus b in listBonus)
 		{
 			bonusPicture.SetActive(true);
@@ -796,46 +796,46 @@ public class CON_ResultScript : MonoBehaviour {
 	void ZoomOutButton()
 	{
 		// Resolves idButton back to the pressed button so it can grow back to scale 1.
-		GameObject sprite = null;
+		GameObject button = null;
 		if(idButton == 1)
 		{
-			sprite = buttonReplay;
+			button = buttonReplay;
 		}
 		else if(idButton == 2)
 		{
-			sprite = buttonMoreGame;
+			button = buttonMoreGame;
 		}
 		else if(idButton == 3)
 		{
-			sprite = buttonHelp;
+			button = buttonHelp;
 		}
 		else if(idButton == 4)
 		{
-			sprite = buttonSound;
+			button = buttonSound;
 		}
 		else if(idButton == 6)
 		{
-			sprite = buttonShare;
+			button = buttonShare;
 		}
 		else if(idButton == 8)
 		{
-			sprite = buttonClose;
+			button = buttonClose;
 		}
 		else if(idButton == 9)
 		{
-			sprite = btnNext;
+			button = btnNext;
 		}
 		else if(idButton == 10)
 		{
-			sprite = btnPrevious;
+			button = btnPrevious;
 		}
 		else if(idButton == 11)
 		{
-			sprite = buttonOK;
+			button = buttonOK;
 		}
 		// Grows the button back to scale 1 over 0.1 s, and ZoomDone then runs the action for
 		// idButton.
-		sprite.transform.DOScale(1f,0.1f).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
+		button.transform.DOScale(1f,0.1f).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
 	}
 
 	/// <summary>

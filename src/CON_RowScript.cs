@@ -13,18 +13,18 @@ public class CON_RowScript: MonoBehaviour {
 	{
 		if(collider.name == "BGLooper")
 		{
-			float widthOfBGObject = GetComponent<Renderer>().bounds.size.y;
+			float heightOfBGObject = GetComponent<Renderer>().bounds.size.y;
 			Vector3 pos = transform.position;
 			// With 30 panels each 2 units tall, the panel drops by 60 units.
-			pos.y -= widthOfBGObject * numBGPanels;
+			pos.y -= heightOfBGObject * numBGPanels;
 			transform.position = pos;
 		}
 
 		if(collider.name == "BGLooper 2")
 		{
-			float widthOfBGObject = GetComponent<Renderer>().bounds.size.y;
+			float heightOfBGObject = GetComponent<Renderer>().bounds.size.y;
 			Vector3 pos = transform.position;
-			pos.y += widthOfBGObject * numBGPanels;
+			pos.y += heightOfBGObject * numBGPanels;
 			transform.position = pos;
 		}
 	}

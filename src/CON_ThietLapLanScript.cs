@@ -31,13 +31,13 @@ public class CON_ThietLapLanScript : MonoBehaviour {
 		// Must run before the marking step, because stages 2–4 write up to index 199 without a
 		// bounds check, and the five bands give exactly 200 entries.
 		TaoListLoaiLan(Common.stage);
-		CalCulateLanAnToan(Common.stage);
+		CalculateLanAnToan(Common.stage);
 		Common.listPhuongTien =  Common.ds.GetVehicleWithStage(Common.stage).ToList();
 
 
 	}
 
-	void CalCulateLanAnToan(int _stage){
+	void CalculateLanAnToan(int _stage){
 		int stt = 1;
 
 		switch(_stage){
@@ -182,19 +182,19 @@ public class CON_ThietLapLanScript : MonoBehaviour {
 	}
 
 	public void AddThemLan(){
-		int tempView = 0;
+		int limitLvl = 0;
 		switch(Common.stage){
 			case 1:
-				tempView = 2;
+				limitLvl = 2;
 				break;
 			case 2:
-				tempView = 3;
+				limitLvl = 3;
 				break;
 			case 3:
-				tempView = 4;
+				limitLvl = 4;
 				break;
 			case 4:
-				tempView = 4;
+				limitLvl = 4;
 				break;
 		}
 
@@ -206,9 +206,9 @@ public class CON_ThietLapLanScript : MonoBehaviour {
 		listPhanTramLan.Add(100);
 		// Appends 200 entries using the last band's odds and a limit that depends on the stage,
 		// then marks again.
-		Common.listLoaiLan.AddRange(TaoLan(tempView + 3, listPhanTramLan, 200));
+		Common.listLoaiLan.AddRange(TaoLan(limitLvl + 3, listPhanTramLan, 200));
 		
-		CalCulateLanAnToan(Common.stage);
+		CalculateLanAnToan(Common.stage);
 	}
 
 

@@ -466,34 +466,34 @@ public class CON_TitleScript : MonoBehaviour
 	/// </summary>
 	private void ZoomOutButton ()
 	{
-		GameObject game = null;
+		GameObject button = null;
 
 		if (idButton == 1) {
-			game = buttonPlay;
+			button = buttonPlay;
 		} else if (idButton == 2) {
-			game = buttonMoreGame;
+			button = buttonMoreGame;
 		} else if (idButton == 3) {
-			game = buttonHelp;
+			button = buttonHelp;
 		} else if (idButton == 4) {
-			game = buttonSound;
+			button = buttonSound;
 		} else if (idButton == 6) {
-			game = buttonShare;
+			button = buttonShare;
 		} else if (idButton == 8) {
-			game = buttonClose;
+			button = buttonClose;
 		} else if (idButton == 9) {
-			game = btnNext;
+			button = btnNext;
 		} else if (idButton == 10) {
-			game = btnPrevious;
+			button = btnPrevious;
 		} else if (idButton == 11) {
-			game = buttonYes;
+			button = buttonYes;
 		} else if (idButton == 12) {
-			game = buttonNo;
+			button = buttonNo;
 		}
 
 		if (idButton == 1) {
-			game.transform.DOScaleX (scaleButtonPlay, 0.1f).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
+			button.transform.DOScaleX (scaleButtonPlay, 0.1f).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
 		} else {
-			game.transform.DOScale (1f, 0.1f).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
+			button.transform.DOScale (1f, 0.1f).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
 		}
 	}
 

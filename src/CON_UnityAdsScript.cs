@@ -37,8 +37,8 @@ public class CON_UnityAdsScript : MonoBehaviour
     private int soHoa;
     private int soEnergy;
 
+    private tk2dSpriteAnimator tkCanhHoa_05;
     private tk2dSpriteAnimator tkCanhHoa_10;
-    private tk2dSpriteAnimator tkCanhHoa_20;
 
     /// <summary>
     /// Cleared while AnimMoveBegin slides the widgets in, and set again once that finishes.
@@ -52,8 +52,8 @@ public class CON_UnityAdsScript : MonoBehaviour
         chance.SetActive(false);
         canTouch = true;
 
-        tkCanhHoa_10 = canhHoa_05.GetComponent<tk2dSpriteAnimator>();
-        tkCanhHoa_20 = canhHoa_10.GetComponent<tk2dSpriteAnimator>();
+        tkCanhHoa_05 = canhHoa_05.GetComponent<tk2dSpriteAnimator>();
+        tkCanhHoa_10 = canhHoa_10.GetComponent<tk2dSpriteAnimator>();
 
         textPlus.gameObject.SetActive(false);
 
@@ -150,11 +150,11 @@ public class CON_UnityAdsScript : MonoBehaviour
     {
         if (canhHoa_05.activeSelf)
         {
-            tkCanhHoa_10.Play();
+            tkCanhHoa_05.Play();
         }
         else if (canhHoa_10.activeSelf)
         {
-            tkCanhHoa_20.Play();
+            tkCanhHoa_10.Play();
         }
     }
 

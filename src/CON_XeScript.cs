@@ -1,6 +1,6 @@
 /*
  * Moves one pooled vehicle along its lane by tweening local X with DOTween. Chay sends it straight
- * to dichDen, or hides it at once when the parent lane's isHaveCVN is set. ChayTamDung first rolls
+ * to dichDen, or hides it at once when the parent lane's isHaveCNV is set. ChayTamDung first rolls
  * a stop lane from the Vehicle's lineA–lineE values, tweens there, holds one second in XeTamDung
  * and then goes on to dichDen. Finishing, touching a LanXe trigger or any other deactivation runs
  * OnDisable, which moves the object from Common's running list back to the idle pool.
@@ -54,7 +54,7 @@ public class CON_XeScript : MonoBehaviour
         ThayDoiXe();
         if (!dangBatTinh)
         {
-            if (cs_Parent.isHaveCVN == false)
+            if (cs_Parent.isHaveCNV == false)
             {
                 tween = transform.DOLocalMoveX(dichDen, tongThoiGianDi, false)
                     .SetEase(Ease.Linear)

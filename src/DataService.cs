@@ -259,7 +259,7 @@ public class DataService
         _connection.Insert(p);
         return p;
     }
-    public Vehicle CreateVehicle(string _name, string _description, string _hint, int _isNew, int _isCaptured, int _imageID, int _stageID, int _isRare, int _rare, int _speedld)
+    public Vehicle CreateVehicle(string _name, string _description, string _hint, int _isNew, int _isCaptured, int _imageID, int _stageID, int _isRare, int _rare, int _speedId)
     {
         var p = new Vehicle
         {
@@ -273,7 +273,7 @@ public class DataService
             StageId = _stageID,
             IsRare = _isRare,
             Rare = _rare,
-            SpeedId = _speedld
+            SpeedId = _speedId
 
         };
         _connection.Insert(p);
