@@ -15,9 +15,7 @@ public class ButtonScale : MonoBehaviour
         sprite = GetComponent<tk2dSprite>();
         tk2d = Camera.main.GetComponent<tk2dCamera>();
 
-        float _test;
-        _test = Screen.height/1.77f / Screen.width;
-        transform.localScale = new Vector3(_test, 1, 1);
+        transform.localScale = new Vector3(Screen.height/1.77f / Screen.width, 1, 1);
     }
 
     // Use this for initialization

@@ -51,7 +51,7 @@ public class CON_Content_Album : MonoBehaviour
         listPositionContent = new List<Transform>();
         for (int i = 0; i < limitContent; i++)
         {
-            GameObject itemContentPerform = (GameObject)Instantiate(itemContent);
+            GameObject itemContentPerform = Instantiate(itemContent);
             itemContentPerform.transform.parent = transform;
             itemContentPerform.transform.localPosition = new Vector3(-3.1f, toaDoYitemContent, 0);
             listPositionContent.Add(itemContentPerform.transform);

@@ -100,7 +100,7 @@ public class CON_Content_Shop : MonoBehaviour
         {
             // Each clone is parented to this object and placed at a fixed x, and its transform is
             // kept as the row for that slot.
-            GameObject itemContentPerform = (GameObject)Instantiate(itemContent);
+            GameObject itemContentPerform = Instantiate(itemContent);
             itemContentPerform.transform.parent = transform;
             itemContentPerform.transform.localPosition = new Vector3(-3.1f, toaDoYitemContent, 0);
             listPositionContent.Add(itemContentPerform.transform);
@@ -109,7 +109,7 @@ public class CON_Content_Shop : MonoBehaviour
 
         // Items come from the database. LoadData reloads them a few lines later, so this first
         // read only feeds the row setup below.
-        listItem = Common.ds.ThongTinSanVat().ToList<Item>();
+        listItem = Common.ds.ThongTinSanVat().ToList();
         for (int i = 0; i < listItem.Count; i++)
         {
             // Row i gets index Id - 1, and CustomizeListObject uses that index both to read
@@ -341,7 +341,7 @@ public class CON_Content_Shop : MonoBehaviour
         // itemId is an index into listItem, not an Id, and the displayed number is padded to two
         // digits as in Start.
         contentRoot.Find("ID").GetComponent<TextMesh>().text = listItem[itemId].Id.ToString().Length == 1 ? "0" + listItem[itemId].Id.ToString() : listItem[itemId].Id.ToString();
-        contentRoot.Find("ItemName").GetComponent<TextMesh>().text = listItem[itemId].NameJP.ToString();
+        contentRoot.Find("ItemName").GetComponent<TextMesh>().text = listItem[itemId].NameJP;
 
         // The row of the current shop item gets highlight sprite 2 and the pink text colour;
         // On_TouchStart applies the same look to a tapped row.
@@ -396,7 +396,7 @@ public class CON_Content_Shop : MonoBehaviour
     /// </summary>
     public void LoadData()
     {
-        listItem = Common.ds.ThongTinSanVat().ToList<Item>();
+        listItem = Common.ds.ThongTinSanVat().ToList();
 
         // The flower count is cached in Common.canhHoa and in soHoaHienCo; ZoomDone reads it again
         // before each purchase.
@@ -406,7 +406,7 @@ public class CON_Content_Shop : MonoBehaviour
 
         stage = Common.ds.ThongTinCacManChoi();
         // Common.stage counts from 1 while ElementAt counts from 0, so stage 1 uses element 0.
-        ChangeBackgroundShop(stage.ElementAt<Stage>(Common.stage - 1).DestinationImageID);
+        ChangeBackgroundShop(stage.ElementAt(Common.stage - 1).DestinationImageID);
     }
 
     public void ChangeBackgroundShop(int id)
@@ -496,7 +496,7 @@ public class CON_Content_Shop : MonoBehaviour
                     // The index comes from the row's ID text: "07" parses to 7 and gives index 6.
                     // This only works because CustomizeListObject writes a plain number there; a
                     // text that is not a number would make int.Parse throw.
-                    Common.currentShopIndex = int.Parse(listPositionContent[i].transform.Find("ID").GetComponent<TextMesh>().text.ToString()) - 1;
+                    Common.currentShopIndex = int.Parse(listPositionContent[i].transform.Find("ID").GetComponent<TextMesh>().text) - 1;
 
                     // The row number is saved, not the item index; the next tap uses it to find
                     // the row to restore.
@@ -1002,7 +1002,7 @@ public class CON_Content_Shop : MonoBehaviour
     /// </summary>
     public void LoadRow()
     {
-        listItem = Common.ds.ThongTinSanVat().ToList<Item>();
+        listItem = Common.ds.ThongTinSanVat().ToList();
         // Sets IsBought to 1 in memory so the row shows as bought whatever the reload returned.
         listItem[Common.currentShopIndex].IsBought = 1;
         // Common.currentShopIndex serves as the row number here and Id - 1 as the item index, so
@@ -1015,7 +1015,7 @@ public class CON_Content_Shop : MonoBehaviour
     /// </summary>
     public void LoadUse()
     {
-        listItem = Common.ds.ThongTinSanVat().ToList<Item>();
+        listItem = Common.ds.ThongTinSanVat().ToList();
         // Sets the used flag in memory, so On_TouchStart shows sprite 13 for this item even before
         // the reloaded data reflects the use.
         listItem[Common.currentShopIndex].isUsedOnce = 1;

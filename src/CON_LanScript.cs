@@ -55,7 +55,7 @@ public class CON_LanScript : MonoBehaviour {
 	}
 
 	void TaoVatThe (GameObject prefab, string ten, float x) {
-		GameObject obj = (GameObject)Instantiate (prefab);
+		GameObject obj = Instantiate (prefab);
 		// Con_ItemBonus_Manger and the walker match these objects by their exact name.
 		obj.name = ten;
 		obj.transform.parent = transform;

@@ -69,7 +69,7 @@ public class CON_PlayScript : MonoBehaviour {
 	void Start () {
 		listLan = new List<CON_LanScript> ();
 		for (int i = 0; i < Const.TONG_LANXE; i++) {
-			GameObject lan = (GameObject)Instantiate (lanPrefab);
+			GameObject lan = Instantiate (lanPrefab);
 			lan.name = "Lan";
 			CON_LanScript csLan = lan.GetComponent<CON_LanScript> ();
 			listLan.Add (csLan);
@@ -178,7 +178,7 @@ public class CON_PlayScript : MonoBehaviour {
 			obj = Common.listOBJPhuongTien [0];
 			Common.listOBJPhuongTien.RemoveAt (0);
 		} else {
-			obj = (GameObject)Instantiate (xePrefab);
+			obj = Instantiate (xePrefab);
 		}
 		CON_XeScript xe = obj.GetComponent<CON_XeScript> ();
 		obj.name = "Xe" + phuongTien.Id;

@@ -706,8 +706,7 @@ public class CON_ResultScript : MonoBehaviour {
 	public IEnumerator AnimMoveX(GameObject game, float to, float time)
 	{
 		// DOMoveX moves the world x, and the coroutine ends when the tween completes.
-		var myTween = game.transform.DOMoveX(to, time);
-		yield return myTween.WaitForCompletion ();
+		yield return game.transform.DOMoveX(to, time).WaitForCompletion ();
 	}
 
 	/// <summary>
@@ -719,8 +718,7 @@ public class CON_ResultScript : MonoBehaviour {
 	/// <param name="time">Time.</param>
 	public IEnumerator AnimMoveY(GameObject game, float to, float time)
 	{
-		var myTween = game.transform.DOMoveY(to, time);
-		yield return myTween.WaitForCompletion ();
+		yield return game.transform.DOMoveY(to, time).WaitForCompletion ();
 	}
 
 	/// <summary>

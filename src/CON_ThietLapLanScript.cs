@@ -43,13 +43,11 @@ public class CON_ThietLapLanScript : MonoBehaviour {
 		switch(_stage){
 		case 1:
 
-			int innerLoopStt = 20;
-
 			// First pass: multipliers 1–10 give 20 through 200, and 200 is not below a count of
 			// 200, so entries 19 through 179 become 98. After AddThemLan (400 entries),
 			// multipliers 10–19 mark entries 199 through 379.
 			for (int tmpStt = saveMaxSTTLanAnToan; tmpStt < saveMaxSTTLanAnToan + 10; tmpStt ++) {
-				int indexBox = innerLoopStt * tmpStt;
+				int indexBox = 20 * tmpStt;
 				if (indexBox < Common.listLoaiLan.Count){
 					Common.listLoaiLan [indexBox - 1] = 98;
 				}
@@ -64,27 +62,24 @@ public class CON_ThietLapLanScript : MonoBehaviour {
 		case 2:
 			// Marks every 25th entry up to 200; repeated calls mark the same eight. Stages 3 and 4
 			// do the same with steps of 30 and 40.
-			int temp2 = 25;
 			for (int i = 1; i <= 8; i ++){
-				int index = temp2 * i;
+				int index = 25 * i;
 
 				Common.listLoaiLan[index - 1] = 98;
 			}
 
 			break;
 		case 3:
-			int temp3 = 30;
 			for (int i = 1; i <= 6; i ++){
-				int index = temp3 * i;
+				int index = 30 * i;
 
 				Common.listLoaiLan[index - 1] = 98;
 			}
 
 			break;
 		case 4:
-			int temp4 = 40;
 			for (int i = 1; i <= 5; i ++){
-				int index = temp4 * i;
+				int index = 40 * i;
 
 				Common.listLoaiLan[index - 1] = 98;
 			}

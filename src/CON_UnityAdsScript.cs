@@ -279,8 +279,7 @@ public class CON_UnityAdsScript : MonoBehaviour
     /// Yields until the x move tween completes.
     /// </summary>
     public IEnumerator AnimMoveX (GameObject game, float to, float time) {
-        Tween myTween = game.transform.DOMoveX (to, time);
-        yield return myTween.WaitForCompletion ();
+        yield return game.transform.DOMoveX (to, time).WaitForCompletion ();
     }
 
     /*
