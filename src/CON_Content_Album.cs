@@ -270,13 +270,13 @@ public class CON_Content_Album : MonoBehaviour
     void ZoomInButton(GameObject button, int _idButton)
     {
         idButton = _idButton;
-        button.transform.DOScale(0.90f, 0.1f).OnComplete(ZoomOutButton);
+        button.transform.DOScale(Const.ZOOM_BUTTON_SIZE_IN, Const.ZOOM_BUTTON_SPEED).OnComplete(ZoomOutButton);
     }
 
     void ZoomOutButton()
     {
         GameObject button = idButton == 1 ? buttonBack : buttonOK;
-        button.transform.DOScale(1.0f, 0.1f).OnComplete(ZoomDone);
+        button.transform.DOScale(1.0f, Const.ZOOM_BUTTON_SPEED).OnComplete(ZoomDone);
     }
 
     void ZoomDone()

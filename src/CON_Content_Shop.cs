@@ -711,7 +711,7 @@ public class CON_Content_Shop : MonoBehaviour
     void ZoomInButton(GameObject button, int _idButton)
     {
         idButton = _idButton;
-        button.transform.DOScale(0.90f, 0.1f).OnComplete(ZoomOutButton);
+        button.transform.DOScale(Const.ZOOM_BUTTON_SIZE_IN, Const.ZOOM_BUTTON_SPEED).OnComplete(ZoomOutButton);
     }
 
     /// <summary>
@@ -743,7 +743,7 @@ public class CON_Content_Shop : MonoBehaviour
 
         // The second OnComplete sets the callback that ends the press, so ZoomDone runs once the
         // button is back at full size.
-        button.transform.DOScale(1.0f, 0.1f).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
+        button.transform.DOScale(1.0f, Const.ZOOM_BUTTON_SPEED).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
     }
 
     /// <summary>

@@ -730,23 +730,23 @@ public class CON_ResultScript : MonoBehaviour {
 		// Input stays blocked until every element has slid into place.
 		canTouch = false;
 		StartCoroutine(AnimMoveX(stageContent, 0f, Const.MOVE_SPEED_3));
-		StartCoroutine(AnimMoveY(buttonAlbum, -5f, 1.2f));
-		StartCoroutine(AnimMoveY(buttonShare, -6.21f, 1.2f));
-		StartCoroutine(AnimMoveY(buttonHelp, -6.21f, 1.2f));
-		StartCoroutine(AnimMoveY(buttonMoreGame, -6.21f, 1.2f));
-		StartCoroutine(AnimMoveY(buttonReplay, -2.8f, 1.2f));
-		StartCoroutine(AnimMoveY(buttonShop, -5f, 1.2f));
-		StartCoroutine(AnimMoveY(buttonSound, -6.21f, 1.2f));
+		StartCoroutine(AnimMoveY(buttonAlbum, -5f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(buttonShare, -6.21f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(buttonHelp, -6.21f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(buttonMoreGame, -6.21f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(buttonReplay, -2.8f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(buttonShop, -5f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(buttonSound, -6.21f, Const.MOVE_SPEED_2));
 		StartCoroutine(AnimMoveX(btnNext, 3.15f, Const.MOVE_SPEED_3));
 		StartCoroutine(AnimMoveX(btnPrevious, -3.15f, Const.MOVE_SPEED_3));
-		StartCoroutine(AnimMoveY(buttonDebug, -4.8f, 1.2f));
-		StartCoroutine(AnimMoveX(hoa, -3f, 1.2f));
+		StartCoroutine(AnimMoveY(buttonDebug, -4.8f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveX(hoa, -3f, Const.MOVE_SPEED_2));
 
-		StartCoroutine(AnimMoveX(BGLooper, -20.7f, 1.2f));
-		StartCoroutine(AnimMoveX(BGLooper2, 20.7f, 1.2f));
-		StartCoroutine(AnimMoveX(bar1, 0f, 1.2f));
-		StartCoroutine(AnimMoveY(bar2, -6.22f, 1.2f));
-		StartCoroutine(AnimMoveY(bonusPicture, -5.31f, 1.2f));
+		StartCoroutine(AnimMoveX(BGLooper, -20.7f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveX(BGLooper2, 20.7f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveX(bar1, 0f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(bar2, -6.22f, Const.MOVE_SPEED_2));
+		StartCoroutine(AnimMoveY(bonusPicture, -5.31f, Const.MOVE_SPEED_2));
 		// 1.2 s is the duration of most of the tweens above.
 		yield return new WaitForSeconds(1.2f);
 		StartCoroutine("AnimMoveDone");
@@ -785,7 +785,7 @@ public class CON_ResultScript : MonoBehaviour {
 		// Stores the id and shrinks the button to 0.9 over 0.1 s. ZoomOutButton then finds the
 		// button again from the id.
 		idButton = _idButton;
-		button.transform.DOScale(0.9f,0.1f).OnComplete(ZoomOutButton);
+		button.transform.DOScale(Const.ZOOM_BUTTON_SIZE_IN, Const.ZOOM_BUTTON_SPEED).OnComplete(ZoomOutButton);
 	}
 
 	/// <summary>
@@ -833,7 +833,7 @@ public class CON_ResultScript : MonoBehaviour {
 		}
 		// Grows the button back to scale 1 over 0.1 s, and ZoomDone then runs the action for
 		// idButton.
-		button.transform.DOScale(1f,0.1f).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
+		button.transform.DOScale(1f, Const.ZOOM_BUTTON_SPEED).OnComplete(ZoomOutButton).OnComplete(ZoomDone);
 	}
 
 	/// <summary>

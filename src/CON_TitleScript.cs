@@ -457,7 +457,7 @@ public class CON_TitleScript : MonoBehaviour
 		// Stores the id for ZoomOutButton and ZoomDone, then shrinks the button to 0.9 over 0.1
 		// seconds.
 		idButton = _idButton;
-		button.transform.DOScale (0.9f, 0.1f).OnComplete (ZoomOutButton);
+		button.transform.DOScale (Const.ZOOM_BUTTON_SIZE_IN, Const.ZOOM_BUTTON_SPEED).OnComplete (ZoomOutButton);
 	}
 
 	/// <summary>
@@ -491,9 +491,9 @@ public class CON_TitleScript : MonoBehaviour
 		}
 
 		if (idButton == 1) {
-			button.transform.DOScaleX (scaleButtonPlay, 0.1f).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
+			button.transform.DOScaleX (scaleButtonPlay, Const.ZOOM_BUTTON_SPEED).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
 		} else {
-			button.transform.DOScale (1f, 0.1f).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
+			button.transform.DOScale (1f, Const.ZOOM_BUTTON_SPEED).OnComplete (ZoomOutButton).OnComplete (ZoomDone);
 		}
 	}
 

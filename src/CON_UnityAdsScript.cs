@@ -290,13 +290,13 @@ public class CON_UnityAdsScript : MonoBehaviour
         // All widgets slide in together over 1.2 seconds; input reopens through AnimMoveDone after
         // 1.5 seconds.
         canTouch = false;
-        StartCoroutine(AnimMoveX(textEnergy.gameObject, 1, 1.2f));
-        StartCoroutine(AnimMoveX(textSoLuongHoa.gameObject, -1.95f, 1.2f));
-        StartCoroutine(AnimMoveX(buttonAds, -0.18f, 1.2f));
-        StartCoroutine(AnimMoveX(chance, 0, 1.2f));
-        StartCoroutine(AnimMoveX(canhHoa_05, 0, 1.2f));
-        StartCoroutine(AnimMoveX(canhHoa_10, 0, 1.2f));
-        StartCoroutine(AnimMoveX(textPlus.gameObject, 0, 1.2f));
+        StartCoroutine(AnimMoveX(textEnergy.gameObject, 1, Const.MOVE_SPEED_2));
+        StartCoroutine(AnimMoveX(textSoLuongHoa.gameObject, -1.95f, Const.MOVE_SPEED_2));
+        StartCoroutine(AnimMoveX(buttonAds, -0.18f, Const.MOVE_SPEED_2));
+        StartCoroutine(AnimMoveX(chance, 0, Const.MOVE_SPEED_2));
+        StartCoroutine(AnimMoveX(canhHoa_05, 0, Const.MOVE_SPEED_2));
+        StartCoroutine(AnimMoveX(canhHoa_10, 0, Const.MOVE_SPEED_2));
+        StartCoroutine(AnimMoveX(textPlus.gameObject, 0, Const.MOVE_SPEED_2));
         yield return new WaitForSeconds(1.5f);
         StartCoroutine("AnimMoveDone");
     }
